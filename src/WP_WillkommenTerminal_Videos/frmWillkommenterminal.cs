@@ -38,8 +38,6 @@ namespace WP_WillkommenTerminal_Videos
         {
             try
             {
-                // The form is hidden before playback starts.
-                this.Visible = false;
                 if (AxVLCPlugin2.InvokeRequired)
                 {
                     CallVideoplayerDelegate VD = new CallVideoplayerDelegate(Videos);
