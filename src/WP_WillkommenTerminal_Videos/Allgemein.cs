@@ -217,10 +217,9 @@ namespace WP_WillkommenTerminal_Videos
                                     if (dtTemp1 > DateTime.Now)
                                     {
                                         ank++;
-                                        // Because ank is incremented first, at most AnzKunden - 1
-                                        // entries are shown; with AnzKunden 3 the line holds two
-                                        // customers.
-                                        if (ank < AnzKunden)
+                                        // ank counts this customer too, so at most AnzKunden
+                                        // entries are shown.
+                                        if (ank <= AnzKunden)
                                         {
                                             if (msgKunden != "")
                                             { msgKunden += "  -  "; }
