@@ -14,6 +14,8 @@ namespace AxAXVLC
         public AxVLCPlugin2()
         {
             playlist = new Playlist(this);
+            ForeColor = System.Drawing.Color.Gray;
+            TextAlign = System.Drawing.ContentAlignment.BottomCenter;
         }
 
         public class Playlist

@@ -47,11 +47,11 @@ namespace WP_WillkommenTerminal_Videos
             // 
             // lblContent
             // 
-            this.lblContent.Font = new System.Drawing.Font("Arial", 48F, System.Drawing.FontStyle.Bold);
+            this.lblContent.Font = new System.Drawing.Font("Arial", 36F, System.Drawing.FontStyle.Bold);
             this.lblContent.ForeColor = System.Drawing.Color.Yellow;
             this.lblContent.Location = new System.Drawing.Point(0, 300);
             this.lblContent.Name = "lblContent";
-            this.lblContent.Size = new System.Drawing.Size(1023, 160);
+            this.lblContent.Size = new System.Drawing.Size(1023, 200);
             this.lblContent.TabIndex = 1;
             this.lblContent.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.lblContent.Visible = false;
