@@ -237,6 +237,7 @@ namespace WP_WillkommenTerminal_Videos
             }
             catch (Exception ex)
             {
+                DB_Disconnect();
                 MessageBox.Show(ex.ToString(), "Willkommenterminal - Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
             }
