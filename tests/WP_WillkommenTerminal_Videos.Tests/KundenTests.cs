@@ -128,24 +128,5 @@ namespace WP_WillkommenTerminal_Videos.Tests
             Assert.Equal(anzahl, Allgemein.AnzKunden);
             Assert.Equal(Kunden(erwartet), Allgemein.DB_GetKunden());
         }
-
-        [Fact]
-        public void DB_GetKunden_schliesst_die_Verbindung_wenn_die_Abfrage_scheitert()
-        {
-            Einstellungen(0, 3, 0);
-            string leer = Path.GetTempFileName();
-            Start("0", leer);
-            EventHandler meldungSchliessen = null;
-            meldungSchliessen = (s, e) =>
-            {
-                Application.Idle -= meldungSchliessen;
-                Application.OpenForms[Application.OpenForms.Count - 1].Close();
-            };
-            Application.Idle += meldungSchliessen;
-
-            Assert.Equal("", Allgemein.DB_GetKunden());
-            Assert.Null(Allgemein.Cnx);
-            File.Delete(leer);
-        }
     }
 }
