@@ -139,18 +139,18 @@ namespace WP_WillkommenTerminal_Videos
         /// </summary>
         public static bool DB_Connect()
         {
-            bool DB_Connect = false;
+            bool Verbunden = false;
             try
             {
                 Cnx = new OleDbConnection(ConnectString);
                 Cnx.Open();
-                DB_Connect = true;
+                Verbunden = true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString(), "Willkommenterminal - Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            return DB_Connect;
+            return Verbunden;
         }
 
         /// <summary>
@@ -198,9 +198,9 @@ namespace WP_WillkommenTerminal_Videos
                     szZeile += " order by Zeit";
 
 
-                    using (OleDbCommand Set = new OleDbCommand(szZeile, Cnx))
+                    using (OleDbCommand Cmd = new OleDbCommand(szZeile, Cnx))
                     {
-                        OleDbDataReader reader = Set.ExecuteReader();
+                        OleDbDataReader reader = Cmd.ExecuteReader();
                         System.Data.DataTable table = new System.Data.DataTable();
             			table.Load(reader);
 
