@@ -13,9 +13,8 @@ namespace WP_WillkommenTerminal_Videos
         /// Index of the rotating text, cycling 0, 1, 2; it is advanced before use, so the first
         /// tick that shows text lands on 1 (the greeting), not on the customer list.
         /// </summary>
-        private int I = 0;
-        private Label[] Lit;
-        private string message = "";
+        private int TextIndex = 0;
+        private Label[] Laufschriften;
         /// <summary>
         /// Ticks left before the next text change; with RefreshTime 5 the text changes on every
         /// fifth tick.
@@ -139,7 +138,7 @@ namespace WP_WillkommenTerminal_Videos
                     refreshcounter = Allgemein.RefreshTime - 1;
                     this.timer_Routine.Enabled = true;
                     this.lblContent.Width = this.Width - 1;
-                    this.Lit = new Label[] { this.lblContent };
+                    this.Laufschriften = new Label[] { this.lblContent };
                     this.lblContent.Visible = true;
                 }
             }
@@ -165,31 +164,30 @@ namespace WP_WillkommenTerminal_Videos
             {
                 this.lblTime.Text = string.Format("{0} Uhr", System.DateTime.Now.ToShortTimeString());
                 refreshcounter = Allgemein.RefreshTime - 1;
-                if (this.I == 2)
+                if (this.TextIndex == 2)
                 {
-                    this.I = 0;
+                    this.TextIndex = 0;
                 }
                 else
                 {
-                    this.I++;
+                    this.TextIndex++;
                 }
-                foreach (Label Lit2 in this.Lit)
+                foreach (Label Laufschrift in this.Laufschriften)
                 {
-                    switch (this.I)
+                    switch (this.TextIndex)
                     {
                         // Each time this case comes up the database is queried again; an empty
                         // result clears the label.
                         case 0:
-                            message = Allgemein.DB_GetKunden();
-                            Lit2.Text = message;
+                            Laufschrift.Text = Allgemein.DB_GetKunden();
                             break;
 
                         case 1:
-                            Lit2.Text = "***        Herzlich Willkommen        ***  *** bei  M u s t e r  A u t o h a u s ***   ";
+                            Laufschrift.Text = "***        Herzlich Willkommen        ***  *** bei  M u s t e r  A u t o h a u s ***   ";
                             break;
 
                         case 2:
-                            Lit2.Text = "***     Unsere Mitarbeiter stehen Ihnen jederzeit für Auskünfte zur Verfügung !     ***";
+                            Laufschrift.Text = "***     Unsere Mitarbeiter stehen Ihnen jederzeit für Auskünfte zur Verfügung !     ***";
                             break;
                     }
                 }
